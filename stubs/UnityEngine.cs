@@ -150,7 +150,7 @@ namespace UnityEngine
 	{
 		Transform p;
 		internal readonly List<Transform> children = new List<Transform>();
-		public Vector3 localPosition;
+		Vector3 local;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Quaternion rotation;
 
@@ -168,8 +168,8 @@ namespace UnityEngine
 		// a child's position follows its parent's
 		public Vector3 position
 		{
-			get => p is null ? localPosition : p.position + localPosition;
-			set => localPosition = p is null ? value : value - p.position;
+			get => p is null ? local : p.position + local;
+			set => local = p is null ? value : value - p.position;
 		}
 
 		public int childCount => children.Count;
@@ -278,7 +278,7 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 		public static Camera main => Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.CompareTag("MainCamera"))?.GetComponent<Camera>();
 		float focal => Screen.height / 2f / MathF.Tan(fieldOfView * MathF.PI / 360);
 
@@ -337,9 +337,9 @@ namespace UnityEngine
 	public class Mesh
 	{
 		Vector3[] v = new Vector3[0];
-		public Vector3[] normals;
-		public Vector2[] uv;
-		public int[] triangles;
+		internal Vector3[] normals;
+		internal Vector2[] uv;
+		internal int[] triangles;
 
 		// read as a copy, written back whole
 		public Vector3[] vertices { get => (Vector3[])v.Clone(); set => v = (Vector3[])value.Clone(); }
