@@ -133,7 +133,7 @@ public static class Scenes
 		object[] cardFields = { "textProvinceInfo", text.AddComponent<TextProvinceInfo>(), "LeftMenu", card, "lerptime", 5f, "UICardPosX", 150f, "UICardPosY", 100f,
 			"CastleButton1", castleButton, "CastleButton2", castleImage, "MoveButton", moveButton };
 		Set(Set(selection.AddComponent<ProvinceSelectionManager>(), cardFields), "selectionOld", france.transform.GetChild(0), "provinceSelected", card.transform);
-		Set(Set(armyManager.AddComponent<ArmyMovementManager>(), cardFields), "selectionOld", army.transform);
+		Set(armyManager.AddComponent<ArmyMovementManager>(), cardFields);
 		var ai = Set(armyManager.AddComponent<ArmyAIManager>(), "enemyArmy", enemy, "france", france, "lerptime", 5f, "period", 8f);
 		Set(winCondition.AddComponent<WinCondition>(), "france", france, "Slider", slider, "endScreenRev", endScreenRev, "endScreenMon", endScreenMon,
 			"armyManager", armyManager, "provinceSelectionManager", selection, "uICard", card, "ArmyAIManager", ai);

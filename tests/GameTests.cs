@@ -63,6 +63,7 @@ public class GameTests
 		GoldCounter.gold = 10;
 		At("click", "Army");
 		Assert.Equal("Army\n", CardText());
+		Assert.Equal(1.1f, Get("Army").transform.localScale.x, 3);
 		Assert.NotNull(Get("MoveButton"));
 		At("rclick", "Picardie");
 		Assert.Equal(0, GoldCounter.gold);

@@ -85,6 +85,11 @@ public class ArmyMovementManager : MonoBehaviour
 						selectionNewArmy = Army.transform;
 					}
 					_selection = armySelected;
+					// the first army selected has no old selection yet
+					if (selectionOld == null)
+					{
+						selectionOld = armySelected;
+					}
 				}
 			}
 		}
