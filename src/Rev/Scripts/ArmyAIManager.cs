@@ -33,22 +33,21 @@ public class ArmyAIManager : MonoBehaviour
 		{
 			nextActionTime += period;
 			// execute block of code here
-			GameObject enemyArmyUnit = enemyArmy;
-			if (enemyArmyUnit.CompareTag(SelectableTag))
+			if (enemyArmy.CompareTag(SelectableTag))
 			{
-				ArmyMovement movement = enemyArmyUnit.GetComponent<ArmyMovement>();
+				ArmyMovement movement = enemyArmy.GetComponent<ArmyMovement>();
 
 				if (movement != null)
 				{
 					selectionNewArmy = movement.transform;
 				}
 			}
-			int frenchChildrenLenght = Random.Range(0, france.transform.childCount);
-			Transform toi = france.transform.GetChild(frenchChildrenLenght);
-			if (toi.CompareTag(SelectableTagProvince))
+			int provinceIndex = Random.Range(0, france.transform.childCount);
+			Transform province = france.transform.GetChild(provinceIndex);
+			if (province.CompareTag(SelectableTagProvince))
 			{
-				Position position = toi.GetComponentInChildren<Position>();
-				ProvinceInfo provinceInfo = toi.GetComponent<ProvinceInfo>();
+				Position position = province.GetComponentInChildren<Position>();
+				ProvinceInfo provinceInfo = province.GetComponent<ProvinceInfo>();
 
 
 				if (position != null)
