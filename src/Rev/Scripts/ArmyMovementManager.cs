@@ -103,12 +103,12 @@ public class ArmyMovementManager : MonoBehaviour
 				if (Physics.Raycast(clickRay, out var hit3))
 				{
 					// retrieves the object that got clicked
-					Transform armySelected = hit3.transform;
-					if (armySelected.CompareTag(SelectableTagProvince))
+					Transform provinceSelected = hit3.transform;
+					if (provinceSelected.CompareTag(SelectableTagProvince))
 					{
 						// checks if the object scanned has position script and province script
-						Position position = armySelected.GetComponentInChildren<Position>();
-						ProvinceInfo provinceInfo = armySelected.GetComponent<ProvinceInfo>();
+						Position position = provinceSelected.GetComponentInChildren<Position>();
+						ProvinceInfo provinceInfo = provinceSelected.GetComponent<ProvinceInfo>();
 
 
 						if (position != null && GoldCounter.gold >= 10f)
