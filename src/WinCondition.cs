@@ -47,7 +47,7 @@ public class WinCondition : MonoBehaviour
 
 
 		// Unity/C# "Predicate" object that allows reading the "frenchChildren" string and telling us if it's regarding a certain object
-		if (System.Array.TrueForAll(frenchChildren, frenchChildren => frenchChildren == "Monarchist"))
+		if (System.Array.TrueForAll(frenchChildren, faction => faction == "Monarchist"))
 		{
 			endScreenMon.SetActive(true);
 			armyManager.SetActive(false);
@@ -57,7 +57,7 @@ public class WinCondition : MonoBehaviour
 
 		}
 		//same thing but with "Revolutionary" string
-		if (System.Array.TrueForAll(frenchChildren, frenchChildren => frenchChildren == "Revolutionary"))
+		if (System.Array.TrueForAll(frenchChildren, faction => faction == "Revolutionary"))
 		{
 			endScreenRev.SetActive(true);
 			armyManager.SetActive(false);
